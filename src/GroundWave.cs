@@ -80,7 +80,7 @@ public class GroundWave : MonoBehaviour {
         if(momentum < 0.001f) {
             // This index must fall inside the vertex array. The same holds for index+1 and
             // index+height below.
-            int index = (int)(128 + 128*(playerObject.position.x/(planeWidth*0.5f))+ height*128 + 128*(playerObject.position.z/(planeHeight*0.5f)));
+            int index = height*(int)(128 + 128*(playerObject.position.x/(planeWidth*0.5f))) + (int)(128 + 128*(playerObject.position.z/(planeHeight*0.5f)));
             transform.position = Vector3.down * verts[index].y;
             // Cross product of the edges to the next column and the next row at that vertex.
             slope = Vector3.Cross(mesh.vertices[index + height] - mesh.vertices[index], mesh.vertices[index + 1] - mesh.vertices[index]);

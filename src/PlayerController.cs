@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour {
     private float distanceFromCenter = 0f;
     private bool gameOn = false;
     private bool gameOver = false;
-    private long score = 0;
+    private float score = 0;
 
 	// Use this for initialization
 	void Start () {
@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour {
         if(viveController1.isTriggered() || viveController2.isTriggered()) {
 		    waveboard.transform.Translate(Vector3.left * Time.deltaTime);
         } else waveboard.transform.position = Vector3.MoveTowards(waveboard.transform.position, Vector3.zero, Time.deltaTime * drag * distanceFromCenter);
-        score += (int)(Time.deltaTime * 10);
+        score += Time.deltaTime * 10;
 	}
 
     public void resetGame() {
@@ -51,6 +51,6 @@ public class PlayerController : MonoBehaviour {
     }
 
     public long getScore() {
-        return score;
+        return (long)score;
     }
 }

@@ -82,6 +82,15 @@ public class GameTests {
         });
     }
 
+    [Fact]
+    public void groundFollowsTheVertexUnderThePlayer() {
+        scene(game => {
+            game.player.waveboard.position = new Vector3(25, 0, 25);
+            run(1);
+            // Column 192, row 192.
+            Assert.Equal(-game.wave.GetComponent<MeshFilter>().mesh.vertices[192 * 256 + 192].y, game.wave.transform.position.y);
+        });
+    }
 
     [Fact]
     public void handsSteerTheBoardAndTheTriggerDrivesIt() {
@@ -154,5 +163,15 @@ public class GameTests {
             Console.SetOut(console);
         }
         Assert.Single(output.ToString().Split('\n'), line => line.TrimEnd() == "Moi");
+    }
+
+    [Fact]
+    public void scoreGrowsTenASecondUntilReset() {
+        scene(game => {
+            run(89);
+            Assert.InRange(game.player.getScore(), 9, 10);
+            game.player.resetGame();
+            Assert.Equal(0, game.player.getScore());
+        });
     }
 }
