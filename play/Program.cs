@@ -10,7 +10,6 @@ static class Program {
     const string Moves = "moves: hands X1 Y1 Z1 X2 Y2 Z2 | trigger on|off | countdown | push M | reset | run N";
 
     static void Main() {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         Game game = new Game();
         string line;
