@@ -49,6 +49,11 @@ public class BoardClient : MonoBehaviour {
         thread.Abort();
     }
 
+    // The same when the component goes without a quit, as when its scene unloads.
+    void OnDestroy() {
+        thread.Abort();
+    }
+
     private void dbg(string text) {
         Debug.Log("[WiiBalanceBoard-Thingie] " + text);
     }

@@ -33,8 +33,8 @@ public class countdownStart : MonoBehaviour
         if (alottele && kolmone.color != Color.clear)
         {
 			
-            // Each frame closes 9% of the remaining gap to kohde, so after one frame 91% remains.
-            kolmone.color = Color.Lerp(kolmone.color, kohde, 0.09f);
+            // Each frame closes fadeSpeed (9% by default) of the remaining gap to kohde.
+            kolmone.color = Color.Lerp(kolmone.color, kohde, fadeSpeed);
         }
 
         // A stage starts only once the previous text is exactly Color.clear.
@@ -46,7 +46,7 @@ public class countdownStart : MonoBehaviour
                 kakone.color = lahto;
                 kaksialkaa = true;
             }
-            else { kakone.color = Color.Lerp(kakone.color, kohde, 0.09f); }
+            else { kakone.color = Color.Lerp(kakone.color, kohde, fadeSpeed); }
         }
 		
 			if (alottele && kolmone.color == Color.clear && kakone.color == Color.clear && ykone.color != Color.clear)
@@ -56,7 +56,7 @@ public class countdownStart : MonoBehaviour
 					ykone.color = lahto;
 					yksialkaa = true;
 				}
-				else { ykone.color = Color.Lerp(ykone.color, kohde, 0.09f); }
+				else { ykone.color = Color.Lerp(ykone.color, kohde, fadeSpeed); }
 			}
 		
         if (alottele && kolmone.color == Color.clear && kakone.color == Color.clear && ykone.color == Color.clear)
@@ -66,7 +66,7 @@ public class countdownStart : MonoBehaviour
                 mene.color = lahto;
                 menealkaa = true;
             }
-            else { mene.color = Color.Lerp(mene.color, kohde, 0.09f); }
+            else { mene.color = Color.Lerp(mene.color, kohde, fadeSpeed); }
         }
         if (alottele && kolmone.color == Color.clear && kakone.color == Color.clear && ykone.color == Color.clear && mene.color == Color.clear)
         {

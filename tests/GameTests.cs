@@ -85,10 +85,10 @@ public class GameTests {
     [Fact]
     public void groundFollowsTheVertexUnderThePlayer() {
         scene(game => {
-            game.player.waveboard.position = new Vector3(25, 0, 25);
+            game.player.waveboard.position = new Vector3(25, 0, -25);
             run(1);
-            // Column 192, row 192.
-            Assert.Equal(-game.wave.GetComponent<MeshFilter>().mesh.vertices[192 * 256 + 192].y, game.wave.transform.position.y);
+            // Column 192, row 64.
+            Assert.Equal(-game.wave.GetComponent<MeshFilter>().mesh.vertices[192 * 256 + 64].y, game.wave.transform.position.y);
         });
     }
 
@@ -137,7 +137,10 @@ public class GameTests {
             Text[] texts = { c.kolmone, c.kakone, c.ykone, c.mene };
             run(50);
             Assert.Equal(new float[] { 1, 0, 0, 0 }, Array.ConvertAll(texts, t => t.color.a));
+            c.fadeSpeed = 0.2f;
             c.startCountdown();
+            run(1);
+            Assert.Equal(0.8f, c.kolmone.color.a, 4);
             float[] shown = new float[4];
             for (int i = 0; i < 2000 && c.enabled; i++) {
                 run(1);
