@@ -33,8 +33,8 @@ public class GroundWave : MonoBehaviour {
         // Positions are centred on the object's origin.
         for(int x=0; x<width; x++) {
             for(int y=0; y<height; y++) {
-                verticeList.Add(new Vector3((float)x/(float)width * planeWidth - 0.5f*planeWidth, 0, (float)y/(float)height * planeHeight - 0.5f*planeHeight));
-                uvList.Add(new Vector2((float)x/(float)width*100, (float)y/(float)height*100));
+                verticeList.Add(new Vector3((float)x/width * planeWidth - 0.5f*planeWidth, 0, (float)y/height * planeHeight - 0.5f*planeHeight));
+                uvList.Add(new Vector2((float)x/width*100, (float)y/height*100));
                 // Each grid cell becomes two triangles from its four corners. Cells start at x=1
                 // and y=1.
                 if(x>0 && y>0) {
